@@ -1,0 +1,9 @@
+/// <summary>
+/// Anchors the ToolboxBitmap lookup to this assembly and its root namespace.
+/// </summary>
+internal class resfinder
+{
+    public resfinder()
+    {
+    }
+}
