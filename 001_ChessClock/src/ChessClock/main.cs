@@ -550,10 +550,13 @@ namespace ChessClock
 		#endregion
 
 		/// <summary>
-		/// Setup is opened here rather than in the constructor, so the main form exists first.
+		/// Setup is opened here rather than in the constructor, so the main form exists first. The
+		/// halves are laid out again first, since auto-scaling on load (Mono's default font scales
+		/// the form) resizes the controls after Form1_Resize has placed them.
 		/// </summary>
 		private void FMain_Load(object sender, System.EventArgs e)
 		{
+			Form1_Resize(null, null);
 			if(m_show_setup)
 				Setup_Click(null, null);
 		}

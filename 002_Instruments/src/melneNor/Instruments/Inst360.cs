@@ -227,7 +227,7 @@ namespace melneNor.Instruments
 
 				m_bitmap = new Bitmap(d, d);
 				m_gb = Graphics.FromImage(m_bitmap);
-				m_gb.DrawImage(m_image,0,0,d,d);
+				m_gb.DrawImage(m_image,new Rectangle(0,0,d,d),0,0,m_image.Width,m_image.Height,GraphicsUnit.Pixel,m_imageAttributes);
 
 				// Pen width grows by one pixel per 200 pixels of diameter, so a 288 pixel dial
 				// gets 4 and sub ticks get 2.
@@ -349,6 +349,44 @@ namespace melneNor.Instruments
 			ShowNeedle(ref g,v,true);
 
 			m_last_v = v;
+		}
+
+		/// <summary>
+		/// Paints the cached face with the needle at v over it, so the old needle is gone. With no
+		/// face built yet there is nothing to draw, and the next paint shows m_last_v. GDI+ only,
+		/// since the BitBlt imports above don't run under Mono. dispose marks a Graphics that
+		/// nobody else disposes.
+		/// </summary>
+		private void ShowNeedle(ref Graphics g, double v, bool dispose)
+		{
+			if(m_bitmap != null)
+			{
+				int d = m_bitmap.Width;
+				m_crect = new Rectangle((Width - d) / 2, (Height - d) / 2, d, d);
+				if(m_cbitmap == null)
+					m_cbitmap = new Bitmap(d, d);
+
+				Graphics gc = Graphics.FromImage(m_cbitmap);
+				gc.DrawImage(m_bitmap, 0, 0, d, d);
+
+				// The value maps onto the angles as the ticks are placed, reaching in to their
+				// inner ends.
+				float angleSpan = (float)Math.PI * (float)(m_max_angle - m_min_angle) / 180.0f;
+				bool wholeCircle = (Math.Abs(angleSpan - 2 * Math.PI) < 1e-6) || (Math.Abs(angleSpan) < 1e-6);
+				double alpha = Math.PI * (m_min_angle - 90) / 180.0
+					+ (v - m_min_value) / (m_max_value - m_min_value) * angleSpan * (m_nticks - 1) / (wholeCircle ? m_nticks : m_nticks - 1);
+				float r = d / 2.0f - 40.0f * (float)d / (float)m_image.Width;
+
+				Pen p = new Pen(m_needle_color, 3 + d / 200);
+				gc.DrawLine(p, d / 2.0f, d / 2.0f, d / 2.0f + r * (float)Math.Cos(alpha), d / 2.0f + r * (float)Math.Sin(alpha));
+				p.Dispose();
+				gc.Dispose();
+
+				g.DrawImage(m_cbitmap, m_crect);
+			}
+
+			if(dispose)
+				g.Dispose();
 		}
 		private void miHTTP_Click(object sender, System.EventArgs e)
 		{
