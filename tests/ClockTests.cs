@@ -70,6 +70,17 @@ public class ClockTests
 			Assert.Equal(Color.Black.ToArgb(), Dial(f, "il").XtraNeedleColor.ToArgb());
 			Assert.True(File.Exists("ApplicationSettings.xml"));
 		}
+
+		// A broken file is closed after reading, so OK in Setup can write over it.
+		Ui.Folder("<title>Bl");
+		Ui.WhenOpen<FSetup>(s => Ui.Get<Button>(s, "button1").PerformClick());
+		using (FMain f = new FMain())
+		{
+			f.Show();
+			Ui.Pump(200);
+			Assert.Equal("Left Player", Ui.Get<Label>(f, "ll").Text);
+			Assert.Contains("<ltime>5</ltime>", File.ReadAllText("ApplicationSettings.xml"));
+		}
 	}
 
 	[Fact]
@@ -220,10 +231,14 @@ public class ClockTests
 	{
 		using (FMain f = Start(5, 5))
 		{
+			Ui.Menu(f, "Start").PerformClick();
+			Ui.Pump(1200);
 			Form[] help = Ui.WhenOpen<FHelp>(h => Ui.Get<Button>(h, "button1").PerformClick());
 			Ui.Menu(f, "Help").PerformClick();
 			Assert.NotNull(help[0]);
 			Assert.True(help[0].IsDisposed);
+			// The game goes on where it was.
+			Assert.True(Dial(f, "il").XtraDefaultValue < 5);
 		}
 	}
 
@@ -250,9 +265,14 @@ public class ClockTests
 	{
 		using (FMain f = Start(25, 10))
 		{
+			Ui.Menu(f, "Start").PerformClick();
+			Ui.Pump(1200);
+			Ui.Key(f, Keys.Space);
 			f.ClientSize = new Size(700, 406);
 			Ui.Pump(100);
 			Inst360 il = Dial(f, "il");
+			// The waiting player's dial keeps the time left.
+			Assert.True(il.XtraDefaultValue < 25);
 			// 25 minutes near scale 1: five intervals of 5 minutes.
 			Assert.Equal(6, il.XtraNTicks);
 			Assert.Equal(6, Dial(f, "ir").XtraNTicks);

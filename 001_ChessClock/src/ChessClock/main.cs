@@ -48,6 +48,7 @@ namespace ChessClock
 		private System.Windows.Forms.MenuItem miReset;
 		private System.Windows.Forms.MenuItem miPause;
 		private System.Windows.Forms.MenuItem miHelp;
+		private GCHandle m_wav;
 		
 		public FMain()
 		{
@@ -359,7 +360,7 @@ namespace ChessClock
 			if(Menu!=null)
 			{
 				miStart.Text=t.Enabled?"&Stop":"&Start";
-				Text="Chess Clock - Running...";
+				Text=t.Enabled?"Chess Clock - Running...":"Chess Clock - PAUSED";
 			}
 		}
 
@@ -384,7 +385,13 @@ namespace ChessClock
 			s.Read(wav,0,(int)s.Length);
 
 			// The stream is assumed to exist; a wrong resource name makes s null.
+			// Playback reads the array after the call returns, so it stays pinned until the next
+			// sound, which stops this one, has started.
+			GCHandle played=m_wav;
+			m_wav=GCHandle.Alloc(wav, GCHandleType.Pinned);
 			Win32API.sndPlaySound(wav, 5);  
+			if(played.IsAllocated)
+				played.Free();
 		}
 
 		private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -474,7 +481,6 @@ namespace ChessClock
 		{
 			FHelp FHelp=new FHelp();
 			FHelp.ShowDialog();
-			ShowSettings();
 			FHelp.Dispose();
 		}
 
@@ -498,9 +504,8 @@ namespace ChessClock
 			{
 				XmlSerializer deserializer = new XmlSerializer(typeof(ApplicationSettings));
 
-				TextReader reader = new StreamReader("ApplicationSettings.xml");
-				m_settings=(ApplicationSettings)deserializer.Deserialize(reader);
-				reader.Close();
+				using(TextReader reader = new StreamReader("ApplicationSettings.xml"))
+					m_settings=(ApplicationSettings)deserializer.Deserialize(reader);
 			}
 			catch
 			{
@@ -564,7 +569,8 @@ namespace ChessClock
 		/// <summary>
 		/// Every size is scaled against the 350 px designed dial. For example, a dial of 350 px
 		/// gives scale 1 and tick fonts of sqrt(350), about 18.7 pt. Both dials share the larger
-		/// time as maximum, so they read on the same scale.
+		/// time as maximum, so they read on the same scale, and each needle stays at its player's
+		/// time left.
 		/// </summary>
 		private void AutoTicks()
 		{
@@ -575,8 +581,8 @@ namespace ChessClock
 
 			il.XtraMaxValue=ltime_max;
 			ir.XtraMaxValue=ltime_max;
-			il.XtraDefaultValue=m_settings.ltime;
-			ir.XtraDefaultValue=m_settings.rtime;
+			il.XtraDefaultValue=m_lm;
+			ir.XtraDefaultValue=m_rm;
 
 			#endregion
 

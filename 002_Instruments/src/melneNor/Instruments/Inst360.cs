@@ -142,6 +142,16 @@ namespace melneNor.Instruments
 				{
 					components.Dispose();
 				}
+				// The face and the tint are this control's own; the fonts may be the caller's.
+				if(m_gb != null)
+				{
+					m_gb.Dispose();
+					m_bitmap.Dispose();
+					m_image.Dispose();
+				}
+				if(m_cbitmap != null)
+					m_cbitmap.Dispose();
+				m_imageAttributes.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -195,6 +205,14 @@ namespace melneNor.Instruments
 
 			if(m_resize)
 			{
+				// The previous face and its source image are released before new ones are made.
+				if(m_gb != null)
+				{
+					m_gb.Dispose();
+					m_bitmap.Dispose();
+					m_image.Dispose();
+				}
+
 				if(m_flat_layout)
 					m_image = new Bitmap(Assembly.GetExecutingAssembly().GetManifestResourceStream("Inst360.flat.jpg"));
 				else
@@ -218,6 +236,7 @@ namespace melneNor.Instruments
                 // control is round and clicks outside the dial fall through.
                 oCirclePath.AddEllipse((Width - d) / 2 + dx,(Height - d) / 2 + dy, d - dx, d - dy); 
 				Region = new Region(oCirclePath);
+				oCirclePath.Dispose();
 
 				if(m_cbitmap != null)
 				{
@@ -240,6 +259,7 @@ namespace melneNor.Instruments
 				Pen p2;
 
 				p2 = new Pen(Color.FromArgb(150,m_tick_color), penwidth / 2);
+				SolidBrush brush = new SolidBrush(m_tick_color);
 
 				float r0 = d / 2.0f - 30.0f * (float)d / (float)m_image.Width;
 
@@ -288,18 +308,18 @@ namespace melneNor.Instruments
 					sx += (int)(((float)len.Width / 2.0f) * Math.Sin(-Math.PI / 2 + alpha)) - (int)len.Width / 2;
 					sy -= (int)(((float)len.Height / 2.0f) * Math.Cos(-Math.PI / 2 + alpha)) + (int)len.Height / 2;
 
-					m_gb.DrawString(s, m_tickFont, new SolidBrush(m_tick_color),sx,sy);
+					m_gb.DrawString(s, m_tickFont, brush,sx,sy);
 
 
 					// Center title string
 					len = m_gb.MeasureString(m_title, m_titleFont);
 					// Title and subtitle sit at one third and four fifths of the height; they are
 					// redrawn on every pass of the tick loop onto the same spot.
-					m_gb.DrawString(m_title, m_titleFont, new SolidBrush(m_tick_color),d/2 - len.Width / 2.0f,d/3 - len.Height / 2.0f);
+					m_gb.DrawString(m_title, m_titleFont, brush,d/2 - len.Width / 2.0f,d/3 - len.Height / 2.0f);
 
 					// Center subtitle string
 					len = m_gb.MeasureString(m_subtitle, m_subtitleFont);
-					m_gb.DrawString(m_subtitle, m_subtitleFont, new SolidBrush(m_tick_color),d/2 - len.Width / 2.0f,4*d/5 - len.Height / 2.0f);
+					m_gb.DrawString(m_subtitle, m_subtitleFont, brush,d/2 - len.Width / 2.0f,4*d/5 - len.Height / 2.0f);
 
 					// Draw subticks (if available)
 					float alphaDiff = angleSpan / wholeCircleDenom;
@@ -317,6 +337,9 @@ namespace melneNor.Instruments
 						m_gb.DrawLine(p2,x0,y0,xr,yr);
 					}
 				}
+				p.Dispose();
+				p2.Dispose();
+				brush.Dispose();
 
 				// Cleared only after the whole face is built, so an exception mid-build leaves the
 				// next paint rebuilding it.
