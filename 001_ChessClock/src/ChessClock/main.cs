@@ -270,8 +270,8 @@ namespace ChessClock
 		this.Menu = this.mainMenu1;
 		this.Name = "FMain";
 		this.Text = "Chess Clock";
-		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
-		this.Resize += new System.EventHandler(this.Form1_Resize);
+		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FMain_KeyDown);
+		this.Resize += new System.EventHandler(this.FMain_Resize);
 		this.Click += new System.EventHandler(this.FMain_Click);
 		this.Load += new System.EventHandler(this.FMain_Load);
 		this.panel1.ResumeLayout(false);
@@ -289,7 +289,7 @@ namespace ChessClock
 		Application.Run(new FMain());
 		}
 
-		private void Form1_Resize(object sender, System.EventArgs e)
+		private void FMain_Resize(object sender, System.EventArgs e)
 		{
 			ll.Width=ClientSize.Width/2;
 			lr.Left=ClientSize.Width/2;
@@ -394,7 +394,7 @@ namespace ChessClock
 				played.Free();
 		}
 
-		private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void FMain_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			switch(e.KeyCode)
 			{
@@ -479,9 +479,9 @@ namespace ChessClock
 
 		private void Help_Click(object sender, System.EventArgs e)
 		{
-			FHelp FHelp=new FHelp();
-			FHelp.ShowDialog();
-			FHelp.Dispose();
+			FHelp help=new FHelp();
+			help.ShowDialog();
+			help.Dispose();
 		}
 
 		#region STORE APP. SETTINGS
@@ -557,11 +557,11 @@ namespace ChessClock
 		/// <summary>
 		/// Setup is opened here rather than in the constructor, so the main form exists first. The
 		/// halves are laid out again first, since auto-scaling on load (Mono's default font scales
-		/// the form) resizes the controls after Form1_Resize has placed them.
+		/// the form) resizes the controls after FMain_Resize has placed them.
 		/// </summary>
 		private void FMain_Load(object sender, System.EventArgs e)
 		{
-			Form1_Resize(null, null);
+			FMain_Resize(null, null);
 			if(m_show_setup)
 				Setup_Click(null, null);
 		}
@@ -576,20 +576,20 @@ namespace ChessClock
 		{
 			#region MAX & DEFAULT VALUES
 
-			int ltime_max=
+			int time_max=
 				m_settings.ltime>m_settings.rtime?m_settings.ltime:m_settings.rtime;
 
-			il.XtraMaxValue=ltime_max;
-			ir.XtraMaxValue=ltime_max;
+			il.XtraMaxValue=time_max;
+			ir.XtraMaxValue=time_max;
 			il.XtraDefaultValue=m_lm;
 			ir.XtraDefaultValue=m_rm;
 
 			#endregion
 
-			int x = Math.Min(il.Size.Height, il.Size.Width);
-			float scale=x/350.0f;
+			int dialsize = Math.Min(il.Size.Height, il.Size.Width);
+			float scale=dialsize/350.0f;
 
-			float fontsize=(float)Math.Sqrt(x);
+			float fontsize=(float)Math.Sqrt(dialsize);
 
 			il.XtraTickFont=new Font("Book Antiqua", fontsize, FontStyle.Bold, GraphicsUnit.Point, 0);
 			ir.XtraTickFont=new Font("Book Antiqua", fontsize, FontStyle.Bold, GraphicsUnit.Point, 0);
@@ -615,8 +615,8 @@ namespace ChessClock
 			#region AUTO TICKS
 			
 			// Up to 10 minutes, there is one tick per minute plus the zero mark.
-			if(ltime_max<=10)
-				il.XtraNTicks=ltime_max+1;
+			if(time_max<=10)
+				il.XtraNTicks=time_max+1;
 			else
 			{
 				// Above 10 minutes, this searches for the nearest tick count that divides the
@@ -626,26 +626,26 @@ namespace ChessClock
 				il.XtraNTicks=(int)(scale*10);
 
 				float x1 = (float)il.XtraNTicks;
-				float x2 = (float)(ltime_max/x1);
+				float x2 = (float)(time_max/x1);
 
 				float xadd=0.0f;
 
-				// Counts above ltime_max give steps below 1, so the upward search only runs when
+				// Counts above time_max give steps below 1, so the upward search only runs when
 				// the step is at least 1.
 				bool add=x2<1?false:true;
 				while(add && x2-Math.Floor(x2)>0.001)
 				{
 					xadd+=1.0f;
-					x2 = (float)(ltime_max/(x1+xadd));
+					x2 = (float)(time_max/(x1+xadd));
 				}
 
 				float xsub=0.0f;
-				x2 = (float)(ltime_max/x1);
+				x2 = (float)(time_max/x1);
 
 				while(x2-Math.Floor(x2)>0.001)
 				{
 					xsub+=1.0f;
-					x2 = (float)(ltime_max/(x1-xsub));
+					x2 = (float)(time_max/(x1-xsub));
 				}
 
 				if(xadd<xsub && add!=false)
