@@ -324,7 +324,7 @@ namespace ChessClock
 		{
 			if(m_bl)
 			{
-				ShowActive(ll.Font.Size==m_namefontsizenormal?true:false, false);
+				ShowActive(ll.Font.Size==m_namefontsizenormal, false);
 				m_lm-=1.0f/60.0f;
 				m_winner=m_lm<=0?1:0;
 				il.MoveTo(m_lm);
@@ -332,7 +332,7 @@ namespace ChessClock
 
 			if(!m_bl)
 			{
-				ShowActive(false, lr.Font.Size==m_namefontsizenormal?true:false);
+				ShowActive(false, lr.Font.Size==m_namefontsizenormal);
 				m_rm-=1.0f/60.0f;
 				m_winner=m_rm<=0?2:0;
 				ir.MoveTo(m_rm);
@@ -625,30 +625,30 @@ namespace ChessClock
 				// intervals are chosen, giving 6 ticks at 0, 5, …, 25.
 				il.XtraNTicks=(int)(scale*10);
 
-				float x1 = (float)il.XtraNTicks;
-				float x2 = (float)(time_max/x1);
+				float x1 = il.XtraNTicks;
+				float x2 = time_max/x1;
 
 				float xadd=0.0f;
 
 				// Counts above time_max give steps below 1, so the upward search only runs when
 				// the step is at least 1.
-				bool add=x2<1?false:true;
+				bool add=x2>=1;
 				while(add && x2-Math.Floor(x2)>0.001)
 				{
 					xadd+=1.0f;
-					x2 = (float)(time_max/(x1+xadd));
+					x2 = time_max/(x1+xadd);
 				}
 
 				float xsub=0.0f;
-				x2 = (float)(time_max/x1);
+				x2 = time_max/x1;
 
 				while(x2-Math.Floor(x2)>0.001)
 				{
 					xsub+=1.0f;
-					x2 = (float)(time_max/(x1-xsub));
+					x2 = time_max/(x1-xsub);
 				}
 
-				if(xadd<xsub && add!=false)
+				if(xadd<xsub && add)
 					il.XtraNTicks+=(int)xadd;
 				else
 					il.XtraNTicks-=(int)xsub;

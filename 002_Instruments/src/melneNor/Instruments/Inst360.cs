@@ -253,7 +253,7 @@ namespace melneNor.Instruments
 				int penwidth = 3 + d / 200;
 				// Tick length and the radius inset are given in pixels of the source image and
 				// scaled to the drawn size; the length is kept at 2 or more so ticks stay visible.
-				float ticklen = 10.0f * (float)d / (float)m_image.Width;
+				float ticklen = 10.0f * d / m_image.Width;
 				ticklen = (ticklen < 2.0f) ? 2.0f : ticklen;
 				Pen p = new Pen(Color.FromArgb(150,m_tick_color), penwidth);
 				Pen p2;
@@ -261,12 +261,12 @@ namespace melneNor.Instruments
 				p2 = new Pen(Color.FromArgb(150,m_tick_color), penwidth / 2);
 				SolidBrush brush = new SolidBrush(m_tick_color);
 
-				float r0 = d / 2.0f - 30.0f * (float)d / (float)m_image.Width;
+				float r0 = d / 2.0f - 30.0f * d / m_image.Width;
 
 				// Property angles count from 12 o'clock while GDI+ angles count from 3 o'clock, so
 				// 90 degrees is taken off; -120 becomes -210 degrees.
-				float angleOffset = (float)Math.PI * (float)(m_min_angle - 90) / 180.0f;
-				float angleSpan = (float)Math.PI * (float)(m_max_angle - m_min_angle) / 180.0f;
+				float angleOffset = (float)Math.PI * (m_min_angle - 90) / 180.0f;
+				float angleSpan = (float)Math.PI * (m_max_angle - m_min_angle) / 180.0f;
 
 				// On a full or empty sweep the last tick would land on the first, so the span is
 				// split into n steps instead of n-1.
@@ -289,7 +289,7 @@ namespace melneNor.Instruments
 					
 					// Tick values always spread min to max over n-1 steps; 11 ticks over 0..10
 					// give 0, 1, ... 10. A single tick divides by zero here.
-					float fvalue = m_min_value + (m_max_value - m_min_value) * (float)i / (m_nticks - 1);
+					float fvalue = m_min_value + (m_max_value - m_min_value) * i / (m_nticks - 1);
 
 					string s = fvalue.ToString();
 
@@ -305,8 +305,8 @@ namespace melneNor.Instruments
 					int sy = d / 2 + (int)((r0 - ticklen - 1.0f) * Math.Sin(alpha));
 
 					// Center around drawing point
-					sx += (int)(((float)len.Width / 2.0f) * Math.Sin(-Math.PI / 2 + alpha)) - (int)len.Width / 2;
-					sy -= (int)(((float)len.Height / 2.0f) * Math.Cos(-Math.PI / 2 + alpha)) + (int)len.Height / 2;
+					sx += (int)((len.Width / 2.0f) * Math.Sin(-Math.PI / 2 + alpha)) - (int)len.Width / 2;
+					sy -= (int)((len.Height / 2.0f) * Math.Cos(-Math.PI / 2 + alpha)) + (int)len.Height / 2;
 
 					m_gb.DrawString(s, m_tickFont, brush,sx,sy);
 
@@ -394,11 +394,11 @@ namespace melneNor.Instruments
 
 				// The value maps onto the angles as the ticks are placed, reaching in to their
 				// inner ends.
-				float angleSpan = (float)Math.PI * (float)(m_max_angle - m_min_angle) / 180.0f;
+				float angleSpan = (float)Math.PI * (m_max_angle - m_min_angle) / 180.0f;
 				bool wholeCircle = (Math.Abs(angleSpan - 2 * Math.PI) < 1e-6) || (Math.Abs(angleSpan) < 1e-6);
 				double alpha = Math.PI * (m_min_angle - 90) / 180.0
 					+ (v - m_min_value) / (m_max_value - m_min_value) * angleSpan * (m_nticks - 1) / (wholeCircle ? m_nticks : m_nticks - 1);
-				float r = d / 2.0f - 40.0f * (float)d / (float)m_image.Width;
+				float r = d / 2.0f - 40.0f * d / m_image.Width;
 
 				Pen p = new Pen(m_needle_color, 3 + d / 200);
 				gc.DrawLine(p, d / 2.0f, d / 2.0f, d / 2.0f + r * (float)Math.Cos(alpha), d / 2.0f + r * (float)Math.Sin(alpha));
